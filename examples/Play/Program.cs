@@ -43,7 +43,7 @@ public static class Stage {
 		Input.mouseDown = true;
 		Engine.Step();
 	}
-	public static void Click(GameObject target) => Click(Camera.main.WorldToScreenPoint(target.transform.position));
+	public static void Click(GameObject target) => Click(Camera.main ? Camera.main.WorldToScreenPoint(target.transform.position) : Input.mousePosition);
 
 	// Frames with no input for that many seconds of game time.
 	public static void Wait(float seconds) {
