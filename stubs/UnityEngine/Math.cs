@@ -18,7 +18,6 @@ namespace UnityEngine {
 		public static Vector3 up => new(0, 1, 0);
 		public static Vector3 forward => new(0, 0, 1);
 		public float this[int i] => i == 0 ? x : i == 1 ? y : z;
-		public float magnitude => n.Length();
 		public Vector3 normalized => V(SN.Vector3.Normalize(n));
 		public void Normalize() => this = normalized;
 		public static float Dot(Vector3 a, Vector3 b) => SN.Vector3.Dot(a.n, b.n);
@@ -60,7 +59,6 @@ namespace UnityEngine {
 	public struct Matrix4x4 {
 		internal SN.Matrix4x4 m;
 		public float this[int i] { get => m[i % 4, i / 4]; set => m[i % 4, i / 4] = value; }
-		public float this[int row, int column] { get => m[row, column]; set => m[row, column] = value; }
 		public Matrix4x4 inverse { get { SN.Matrix4x4.Invert(m, out var r); return new() { m = r }; } }
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new() { m = a.m * b.m };
 		public static Vector4 operator *(Matrix4x4 a, Vector4 v) {
