@@ -50,18 +50,13 @@ public class IchiFuji : MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		Vector3 p;
+		Vector3 pos = transform.position;
+		pos.x = 0;
+		transform.position = pos;
 		{
-			Vector3 pos = transform.position;
-			float posX;
-			pos.x = (posX = 0);
-			p = this.transform.position = pos;
-		}
-		{
-			Ray ray = default(Ray);
-			RaycastHit hitaaa = default(RaycastHit);
-			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			int layerNo = 2048;
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			RaycastHit hit;
+			int layerMask = 1 << 11;
 			if (controller.isGrounded) {
 				gravity = 80f;
 				if (jumpCount >= 1) {
@@ -75,7 +70,7 @@ public class IchiFuji : MonoBehaviour {
 				velocity = new Vector3(0, 0, walkSpeed);
 				velocity *= walkSpeed;
 				if (Input.GetMouseButtonDown(0) && jumpCount <= 1 && GUI_Hover.GUIHover == false && FinishFlg == false) {
-					if (Physics.Raycast(ray, out hitaaa, Mathf.Infinity, layerNo) && FinishFlg == false) {
+					if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && FinishFlg == false) {
 						gravity = 20f;
 						jumpCount = 1;
 						velocity.y = jumpSpeed;
@@ -98,7 +93,7 @@ public class IchiFuji : MonoBehaviour {
 			}
 			else {
 				if (Input.GetMouseButtonDown(0) && jumpCount <= 1 && GUI_Hover.GUIHover == false && FinishFlg == false) {
-					if (Physics.Raycast(ray, out hitaaa, Mathf.Infinity, layerNo) && FinishFlg == false) {
+					if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && FinishFlg == false) {
 						gravity = 20f;
 						velocity.y = jumpSpeed;
 						animation.Stop("wJump");
@@ -125,8 +120,7 @@ public class IchiFuji : MonoBehaviour {
 			yield break;
 		}
 		health -= damage;
-		float pnt = health / maxHealth;
-		HPbar.transform.localScale = new Vector3(pnt, 1, 1);
+		HPbar.transform.localScale = new Vector3(health / maxHealth, 1, 1);
 		if (health <= 0) {
 			health = 0;
 			Die();
