@@ -53,66 +53,64 @@ public class IchiFuji : MonoBehaviour {
 		Vector3 pos = transform.position;
 		pos.x = 0;
 		transform.position = pos;
-		{
-			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hit;
-			int layerMask = 1 << 11;
-			if (controller.isGrounded) {
-				gravity = 80f;
-				if (jumpCount >= 1) {
-					if (touchSE) {
-						audio.PlayOneShot(touchSE);
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+		RaycastHit hit;
+		int layerMask = 1 << 11;
+		if (controller.isGrounded) {
+			gravity = 80f;
+			if (jumpCount >= 1) {
+				if (touchSE) {
+					audio.PlayOneShot(touchSE);
+				}
+				StartCoroutine_Auto(IchifujiJumpEffect());
+				iTween.ShakeRotation(mycamera, iTween.Hash("x", 0.5f, "y", 0.5f, "delay", 0.0f, "time", 0.3f));
+				jumpCount = 0;
+			}
+			velocity = new Vector3(0, 0, walkSpeed);
+			velocity *= walkSpeed;
+			if (Input.GetMouseButtonDown(0) && jumpCount <= 1 && GUI_Hover.GUIHover == false && FinishFlg == false) {
+				if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && FinishFlg == false) {
+					gravity = 20f;
+					jumpCount = 1;
+					velocity.y = jumpSpeed;
+					animation.Stop("Jump");
+					animation.CrossFade("Jump", 0.1f);
+					if (Nasu.animation.IsPlaying("Attack_Dup") == false) {
+						Nasu.animation.Stop("Jump");
+						Nasu.animation.CrossFade("Jump", 0.1f);
+					}
+					if (jumpSE) {
+						audio.PlayOneShot(jumpSE);
 					}
 					StartCoroutine_Auto(IchifujiJumpEffect());
-					iTween.ShakeRotation(mycamera, iTween.Hash("x", 0.5f, "y", 0.5f, "delay", 0.0f, "time", 0.3f));
-					jumpCount = 0;
-				}
-				velocity = new Vector3(0, 0, walkSpeed);
-				velocity *= walkSpeed;
-				if (Input.GetMouseButtonDown(0) && jumpCount <= 1 && GUI_Hover.GUIHover == false && FinishFlg == false) {
-					if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && FinishFlg == false) {
-						gravity = 20f;
-						jumpCount = 1;
-						velocity.y = jumpSpeed;
-						animation.Stop("Jump");
-						animation.CrossFade("Jump", 0.1f);
-						if (Nasu.animation.IsPlaying("Attack_Dup") == false) {
-							Nasu.animation.Stop("Jump");
-							Nasu.animation.CrossFade("Jump", 0.1f);
-						}
-						if (jumpSE) {
-							audio.PlayOneShot(jumpSE);
-						}
-						StartCoroutine_Auto(IchifujiJumpEffect());
-					}
-				}
-				else {
-					animation.CrossFade("Run_Dup", 0.1f);
-					Nasu.animation.CrossFade("Idle", 0.1f);
 				}
 			}
 			else {
-				if (Input.GetMouseButtonDown(0) && jumpCount <= 1 && GUI_Hover.GUIHover == false && FinishFlg == false) {
-					if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && FinishFlg == false) {
-						gravity = 20f;
-						velocity.y = jumpSpeed;
-						animation.Stop("wJump");
-						animation.CrossFade("wJump", 0.1f);
-						if (Nasu.animation.IsPlaying("Attack_Dup") == false) {
-							Nasu.animation.Stop("wJump");
-							Nasu.animation.CrossFade("wJump", 0.1f);
-						}
-						if (wjumpSE) {
-							audio.PlayOneShot(wjumpSE);
-						}
-						StartCoroutine_Auto(IchifujiJumpEffect());
-						jumpCount = 2;
+				animation.CrossFade("Run_Dup", 0.1f);
+				Nasu.animation.CrossFade("Idle", 0.1f);
+			}
+		}
+		else {
+			if (Input.GetMouseButtonDown(0) && jumpCount <= 1 && GUI_Hover.GUIHover == false && FinishFlg == false) {
+				if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && FinishFlg == false) {
+					gravity = 20f;
+					velocity.y = jumpSpeed;
+					animation.Stop("wJump");
+					animation.CrossFade("wJump", 0.1f);
+					if (Nasu.animation.IsPlaying("Attack_Dup") == false) {
+						Nasu.animation.Stop("wJump");
+						Nasu.animation.CrossFade("wJump", 0.1f);
 					}
+					if (wjumpSE) {
+						audio.PlayOneShot(wjumpSE);
+					}
+					StartCoroutine_Auto(IchifujiJumpEffect());
+					jumpCount = 2;
 				}
 			}
-			velocity.y -= gravity * Time.deltaTime;
-			controller.Move(velocity * Time.deltaTime);
 		}
+		velocity.y -= gravity * Time.deltaTime;
+		controller.Move(velocity * Time.deltaTime);
 	}
 	
 	public virtual IEnumerator ApplyDamage(float damage) {
