@@ -232,6 +232,6 @@ public class IchiFuji : MonoBehaviour {
 		}
 	}
 	public virtual void Main() {
-		controller = (CharacterController)GetComponent(typeof(CharacterController));
+		controller = GetComponent<CharacterController>();
 	}
 }

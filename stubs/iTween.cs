@@ -16,7 +16,7 @@ public class iTween : MonoBehaviour {
 
 	// A shake that starts while another runs keeps the first one's resting rotation.
 	public static void ShakeRotation(GameObject target, Hashtable args) {
-		var s = (iTween)target.GetComponent(typeof(iTween)) ?? target.AddComponent<iTween>();
+		var s = target.GetComponent<iTween>() ?? target.AddComponent<iTween>();
 		if (!s.shaking) s.start = target.transform.rotation;
 		s.shaking = true;
 		s.elapsed = 0;

@@ -66,7 +66,7 @@ namespace UnityEngine {
 		public GameObject gameObject;
 		internal bool started;
 		public Transform transform => gameObject.transform;
-		public Component GetComponent(Type t) => gameObject.GetComponent(t);
+		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		public Animation animation => gameObject.animation;
 		public AudioSource audio => gameObject.audio;
 		public Camera camera => gameObject.camera;

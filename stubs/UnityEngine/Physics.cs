@@ -92,7 +92,7 @@ namespace UnityEngine {
 		internal static void Step() {
 			float dt = Time.deltaTime;
 			foreach (var r in Engine.All<Rigidbody>()) {
-				var f = r.GetComponent(typeof(ConstantForce)) is ConstantForce k ? r.transform.rotation * k.relativeForce : Vector3.zero;
+				var f = r.GetComponent<ConstantForce>() is ConstantForce k ? r.transform.rotation * k.relativeForce : Vector3.zero;
 				r.velocity += (r.force + f) / r.mass * dt;
 				r.force = Vector3.zero;
 				r.transform.position += r.velocity * dt;
