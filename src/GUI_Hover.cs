@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#pragma warning disable 219,168
-
 [System.Serializable]
 public class GUI_Hover : MonoBehaviour {
 	[System.NonSerialized]

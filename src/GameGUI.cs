@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#pragma warning disable 219,168
-
 [System.Serializable]
 public class GameGUI : MonoBehaviour {
 	public Texture2D icon = default(Texture2D);

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#pragma warning disable 219,168
-
 [System.Serializable]
 public class Hardle : MonoBehaviour {
 	public GameObject deadModelPrefab = default(GameObject);

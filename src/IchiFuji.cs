@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-#pragma warning disable 219,168
-
 [System.Serializable]
 public class IchiFuji : MonoBehaviour {
 	public float walkSpeed = 3f;
