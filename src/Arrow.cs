@@ -109,9 +109,9 @@ public class Arrow : MonoBehaviour {
  		      {
  		      
  		      		if( yumiHazureSound ) audio.PlayOneShot ( yumiHazureSound,   1);
-				    ParticleEmitter rockon2 = 
+				    ParticleEmitter rockonHazure = 
 				      (ParticleEmitter)Instantiate(rockonEffectHazure,G_matoObject.transform.position,G_matoObject.transform.rotation);
-				      rockon2.transform.parent = G_matoObject.transform ;
+				      rockonHazure.transform.parent = G_matoObject.transform ;
  		      }
                
                // Stopping the attack clip first makes the crossfade restart it from the beginning.
