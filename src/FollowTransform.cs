@@ -17,7 +17,7 @@ on a GameObject, so that shouldn't be a problem.
 
 ////////////////////////////////////////////////////////////////////////
 //
-//	FollowTransfrom
+//	FollowTransform
 //	Followオプションクラス 
 //
 ////////////////////////////////////////////////////////////////////////
@@ -28,7 +28,7 @@ public class FollowTransform : MonoBehaviour {
 	/////////////////////////////////
 	//	メンバ変数
 	/////////////////////////////////	
-	public Transform targetTransform;		//	TairgetとなるOBJ
+	public Transform targetTransform;		//	TargetとなるOBJ
 	/// <summary>
 	/// When set, the target's forward direction is copied too.
 	/// </summary>
