@@ -1,10 +1,10 @@
-// One test a job of ../shared/JOBS.md, on the scenes that the example builds, then the rules they rest on.
+// A test for each thing the scripts do, on the scenes that the example builds, then the rules they rest on.
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class ScriptTests {
 	static GameObject Find(string name) => GameObject.Find(name);
 	static bool Plays(string name, string clip) => Find(name).animation.IsPlaying(clip);
 	static bool Heard(string line) => Engine.log.Contains(line);
